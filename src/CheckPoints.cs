@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CheckPoints : MonoBehaviour {
+
+	GameObject[] checkPoints;
+
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the waypoint list; no logic.
+/// </summary>
+public class WayPointManager : MonoBehaviour
+{
+	public GameObject[] way_points;
+}
