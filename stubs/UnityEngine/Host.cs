@@ -19,6 +19,8 @@ namespace UnityEngine
 		public static Action<string> output = Console.WriteLine;
 		public const float step = 1f / 64;
 
+		public static IDictionary<string, object> prefs { get { return PlayerPrefs.values; } }
+
 		internal static readonly List<GameObject> roots = new List<GameObject> ();
 		internal static readonly List<Timer> timers = new List<Timer> ();
 		internal static bool loading;
@@ -73,6 +75,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in roots.ToArray ())
 				AwakeTree (go);
+			starts ();
 		}
 
 		// Keeps an object (a prefab) out of the scene until Instantiate copies it in.
@@ -92,13 +95,19 @@ namespace UnityEngine
 				Frame ();
 		}
 
-		public static void Frame ()
+		// Start runs once, before the first Update, for each enabled script on an active object.
+		static void starts ()
 		{
 			foreach (MonoBehaviour b in Behaviours ())
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) {
 					b.started = true;
 					Call (b, "Start");
 				}
+		}
+
+		public static void Frame ()
+		{
+			starts ();
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour b in Behaviours ())
@@ -209,7 +218,7 @@ namespace UnityEngine
 		static readonly object missing = new object ();
 
 		// Calls a method by name, private ones too, as the engine does; an exception is logged and the frame goes on.
-		internal static object Call (Object target, string name, params object[] args)
+		public static object Call (Object target, string name, params object[] args)
 		{
 			string key = target.GetType ().FullName + "." + name + "/" + args.Length;
 			if (!methods.TryGetValue (key, out MethodInfo m)) {

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		public virtual string name { get; set; }
 
 		public static implicit operator bool (Object o)
 		{
@@ -182,6 +182,8 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Transform transform { get { return gameObject.transform; } }
+
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
