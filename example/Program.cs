@@ -36,10 +36,10 @@ public static class Program
 				Host.Release (Enum.Parse<KeyCode> (words [1]));
 				break;
 			case "enter":
-				Host.Send (find (words [1]), "OnTriggerEnter", find (words [2]).GetComponent<Collider> ());
+				Host.Enter (find (words [1]), find (words [2]).GetComponent<Collider> ());
 				break;
 			case "exit":
-				Host.Send (find (words [1]), "OnTriggerExit", find (words [2]).GetComponent<Collider> ());
+				Host.Exit (find (words [1]), find (words [2]).GetComponent<Collider> ());
 				break;
 			case "hit":
 				Host.Send (find (words [1]), "OnCollisionEnter", new Collision (find (words [2])));

@@ -25,6 +25,7 @@ namespace UnityEngine
 		internal static readonly List<Timer> timers = new List<Timer> ();
 		internal static bool loading;
 		internal static string pending;
+		static readonly List<KeyValuePair<GameObject, Collider>> inside = new List<KeyValuePair<GameObject, Collider>> ();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
 
 		internal class Timer
@@ -48,6 +49,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			roots.Clear ();
 			timers.Clear ();
+			inside.Clear ();
 			Input.held.Clear ();
 			Input.released.Clear ();
 			log.Clear ();
@@ -65,6 +67,7 @@ namespace UnityEngine
 			}
 			roots.Clear ();
 			timers.Clear ();
+			inside.Clear ();
 			scene = name;
 			Print ("Scene: " + name);
 			loading = true;
@@ -110,6 +113,8 @@ namespace UnityEngine
 			starts ();
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
+			foreach (var pair in inside.ToArray ())
+				Send (pair.Key, "OnTriggerStay", pair.Value);
 			foreach (MonoBehaviour b in Behaviours ())
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy)
 					Call (b, "Update");
@@ -149,6 +154,19 @@ namespace UnityEngine
 			foreach (Component c in target.components.ToArray ())
 				if (c is MonoBehaviour)
 					Call (c, message, argument);
+		}
+
+		// A trigger entered: OnTriggerEnter now, then OnTriggerStay each frame until Exit.
+		public static void Enter (GameObject target, Collider other)
+		{
+			inside.Add (new KeyValuePair<GameObject, Collider> (target, other));
+			Send (target, "OnTriggerEnter", other);
+		}
+
+		public static void Exit (GameObject target, Collider other)
+		{
+			inside.RemoveAll (pair => pair.Key == target && pair.Value == other);
+			Send (target, "OnTriggerExit", other);
 		}
 
 		// A message to every enabled script of the scene that has that method.
