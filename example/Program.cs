@@ -51,7 +51,7 @@ public static class Program
 				call (words [0], words.Length > 1 ? words [1] : null);
 				break;
 			}
-		} catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) {
+		} catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException) {
 			Host.output?.Invoke ("Error: " + e.Message);
 		}
 	}

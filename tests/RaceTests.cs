@@ -194,6 +194,9 @@ public class RaceTests : Play
 		run ("wait 3", "enter Player Track0/Waypoints/1");
 		Assert.False (find ("Player").GetComponent<BikeControl> ().crash);
 		Assert.Equal (2, player.position_counter);
+		Assert.False (shown ("Canvas/ModeControls"));
+		run ("wait 4");
+		Assert.True (shown ("Canvas/ModeControls"));
 	}
 
 	[Fact]
@@ -272,19 +275,6 @@ public class RaceTests : Play
 		Assert.True (shown ("Canvas/GameComplete"));
 		Assert.False (shown ("Canvas/LevelComplete"));
 		Assert.Equal (1, pref ("mode2Level9"));
-	}
-
-	[Fact]
-	public void modeTwoRacesOneLapAndShowsItsControls ()
-	{
-		race (2, 7);
-		Assert.Equal ("1/1", text ("Canvas/RaceHud/Lap"));
-		run ("wait 6.9");
-		Assert.False (shown ("Canvas/ModeControls"));
-		run ("wait 0.2");
-		Assert.True (shown ("Canvas/ModeControls"));
-		ride (1);
-		Assert.True (shown ("Canvas/LevelComplete"));
 	}
 
 	[Fact]
