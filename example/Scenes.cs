@@ -42,10 +42,7 @@ public static class Scenes
 
 	static T[] row<T> (string name, GameObject parent, int count) where T : Component
 	{
-		var all = new T[count];
-		for (int i = 0; i < count; i++)
-			all [i] = add<T> (name + i, parent);
-		return all;
+		return System.Array.ConvertAll (row (name, parent, count), go => go.AddComponent<T> ());
 	}
 
 	static Sprite[] sprites (string name)

@@ -78,7 +78,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in roots.ToArray ())
 				AwakeTree (go);
-			starts ();
+			starts (Behaviours ());
 		}
 
 		// Keeps an object (a prefab) out of the scene until Instantiate copies it in.
@@ -99,9 +99,9 @@ namespace UnityEngine
 		}
 
 		// Start runs once, before the first Update, for each enabled script on an active object.
-		static void starts ()
+		static void starts (List<MonoBehaviour> live)
 		{
-			foreach (MonoBehaviour b in Behaviours ())
+			foreach (MonoBehaviour b in live)
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) {
 					b.started = true;
 					Call (b, "Start");
@@ -110,12 +110,14 @@ namespace UnityEngine
 
 		public static void Frame ()
 		{
-			starts ();
+			// Scripts that come in or wake up during the frame are not started, so they wait for the next one.
+			List<MonoBehaviour> live = Behaviours ();
+			starts (live);
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (var pair in inside.ToArray ())
 				Send (pair.Key, "OnTriggerStay", pair.Value);
-			foreach (MonoBehaviour b in Behaviours ())
+			foreach (MonoBehaviour b in live)
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy)
 					Call (b, "Update");
 			Input.released.Clear ();
@@ -226,10 +228,8 @@ namespace UnityEngine
 		public static List<MonoBehaviour> Behaviours ()
 		{
 			var found = new List<MonoBehaviour> ();
-			foreach (GameObject go in All ())
-				foreach (Component c in go.components)
-					if (c is MonoBehaviour)
-						found.Add ((MonoBehaviour)c);
+			foreach (GameObject go in roots.ToArray ())
+				found.AddRange (go.GetComponentsInChildren<MonoBehaviour> ());
 			return found;
 		}
 
