@@ -44,6 +44,9 @@ public static class Program
 			case "hit":
 				Host.Send (find (words [1]), "OnCollisionEnter", new Collision (find (words [2])));
 				break;
+			case "turn":
+				find (words [1]).transform.eulerAngles = new Vector3 (0, float.Parse (words [2], CultureInfo.InvariantCulture), 0);
+				break;
 			case "show":
 				show ();
 				break;
@@ -102,5 +105,8 @@ public static class Program
 			if (path.StartsWith ("Canvas/"))
 				Console.WriteLine ("  " + path + (go.GetComponent<UnityEngine.UI.Text> () is UnityEngine.UI.Text text ? ": " + text.text : ""));
 		}
+		foreach (GameObject go in Host.All ())
+			if (go.GetComponent<BikeControl> () is BikeControl bike)
+				Console.WriteLine ("  " + go.name + " " + go.transform.position + " " + go.transform.eulerAngles.y.ToString ("0.##") + ": activeControl " + bike.activeControl + ", accelFwd " + bike.accelFwd.ToString ("0.##") + ", steerAmount " + bike.steerAmount.ToString ("0.##") + ", brake " + bike.brake + ", shift " + bike.shift + ", crash " + bike.crash);
 	}
 }
