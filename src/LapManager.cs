@@ -51,14 +51,14 @@ public class LapManager : MonoBehaviour {
 
 	/// <summary>
 	/// Consumes the finish flag from DirectionController and resets its forward count. The text
-	/// shows the lap in progress, so after lap 1 of 3 it reads "2/3".
+	/// shows the lap in progress, so after lap 1 of 3 it reads "2/3", and it stays "3/3" at the finish.
 	/// </summary>
 	void lapInfo(){
 
 		if (direction_controller.finish_check) {
 			direction_controller.lap_counter = 0;
 			lap_counter = lap_counter + 1;
-			lap_text.text = (lap_counter + 1).ToString () + "/" + laps.ToString ();
+			lap_text.text = Mathf.Min (lap_counter + 1, laps).ToString () + "/" + laps.ToString ();
 			direction_controller.finish_check = false;
 		}
 		if (lap_counter == laps) {

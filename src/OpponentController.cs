@@ -138,6 +138,7 @@ public class OpponentController : MonoBehaviour
 		requiredSpeed = Mathf.Lerp (topSpeed, topSpeed * cautionSpeed, cautionRequired);
 
 		offsetTargetPos = target.position;
+		currentSpeed = bike_controller.speed;
 
 		throttleSensitvity = requiredSpeed < currentSpeed ? brakeSensitivity : accelerationSensitivity;
 
@@ -185,18 +186,18 @@ public class OpponentController : MonoBehaviour
 
 	public void resetOpponent()
 	{
-		// Needs wayPointIndex ≥ 1; at 0 the index is -1 and an exception is thrown. Position
+		// Before the first checkpoint (wayPointIndex 0) the bike goes to waypoint 0. Position
 		// progress is lowered by one to match.
-		gameObject.transform.position = waypoints[wayPointIndex - 1].transform.position;
-		gameObject.transform.eulerAngles = waypoints [wayPointIndex - 1].transform.eulerAngles;
+		gameObject.transform.position = waypoints[Mathf.Max (wayPointIndex - 1, 0)].transform.position;
+		gameObject.transform.eulerAngles = waypoints [Mathf.Max (wayPointIndex - 1, 0)].transform.eulerAngles;
 		gameObject.GetComponent <TriggerDetector> ().position_counter -= 1;
 		timer = 0;
 	}
 
 	public void resetCrashOpponent()
 	{
-		gameObject.transform.position = waypoints[wayPointIndex - 1].transform.position;
-		gameObject.transform.eulerAngles = waypoints [wayPointIndex - 1].transform.eulerAngles;
+		gameObject.transform.position = waypoints[Mathf.Max (wayPointIndex - 1, 0)].transform.position;
+		gameObject.transform.eulerAngles = waypoints [Mathf.Max (wayPointIndex - 1, 0)].transform.eulerAngles;
 		gameObject.GetComponent <TriggerDetector> ().position_counter -= 1;
 		timer = 0;
 	}

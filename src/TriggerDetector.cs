@@ -72,6 +72,7 @@ public class TriggerDetector : MonoBehaviour {
 	void OnTriggerExit(Collider other){	
         if (other.gameObject.tag == "checkpoints") {
 			check = false;
+			timer = 0;
 		}
 		if (other.gameObject.tag == "brake") {
 			trigger_timer = 0;

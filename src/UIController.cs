@@ -70,7 +70,7 @@ public class UIController : MonoBehaviour
    void Update(){
    	 // Race-long clock; throws are ignored for the first eight seconds.
    	 timer += Time.deltaTime;
-   	 if (Input.GetKey (KeyCode.LeftShift)) {
+   	 if (Input.GetKeyDown (KeyCode.LeftShift)) {
    		stickEvent (true);
    	 }
    	 if (Input.GetKeyUp (KeyCode.LeftShift)) {
@@ -277,11 +277,12 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Watching a full video gives back all ten throws.
+    /// Watching a full video gives back all ten throws and asks for the next video.
     /// </summary>
     public void onRewardedVideoComplete(){
     	attack_counter = 0;
     	activatingStick (0);
+    	MoPubAds.requestRewardVideo (MoPubAds._HeyZappVideoRewardId);
     }
 
     public void onRewardedVideoFail(){
@@ -297,6 +298,7 @@ public class UIController : MonoBehaviour
 
     public void showVideo(){
     	if (is_available) {
+    		is_available = false;
     		MoPubAds.showRewardVideo (MoPubAds._HeyZappVideoRewardId);
     	} else {
     		onRewardedVideoFailToShow ();

@@ -20,4 +20,6 @@ public class BikeControl : MonoBehaviour
 	public bool shift;
 	public bool crash;
 	public bool Backward;
+	// The bike's speed, in LimitForwardSpeed's units; the physics would set it, here a test may.
+	public float speed;
 }

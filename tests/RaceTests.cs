@@ -114,6 +114,9 @@ public class RaceTests : Play
 		Assert.True (bike.shift);
 		run ("exit Enemy/0 Track0/Nitro");
 		Assert.False (bike.shift);
+		bike.speed = bike.bikeSetting.LimitForwardSpeed + 30;
+		run ("wait 0.1");
+		Assert.True (bike.accelFwd < 0);
 
 		run ("exit Enemy/0 Track0/Waypoints/2", "wait 23", "enter Enemy/0 Track0/Finish");
 		Assert.True (bike.activeControl);
@@ -134,6 +137,15 @@ public class RaceTests : Play
 		run ("wait 0.2");
 		Assert.Equal (find ("Track0/Waypoints/3").transform.position, rival.transform.position);
 		Assert.Equal (3, rival.GetComponent<TriggerDetector> ().position_counter);
+
+		for (int i = 4; i < 6; i++)
+			run ("enter Enemy/1 Track0/Waypoints/" + i, "wait 3.5", "exit Enemy/1 Track0/Waypoints/" + i);
+		Assert.Equal (find ("Track0/Waypoints/3").transform.position, rival.transform.position);
+
+		Host.Load ("GamePlay");
+		run ("wait 9.1");
+		Assert.Equal (find ("Track0/Waypoints/0").transform.position, find ("Enemy/0").transform.position);
+		noException ();
 	}
 
 	[Fact]
@@ -179,6 +191,12 @@ public class RaceTests : Play
 		MoPubAds.videoAvailable = false;
 		race ();
 		run ("UIController.btnEvents watchVideo");
+		Assert.True (shown ("Canvas/NoVideo"));
+
+		MoPubAds.videoAvailable = true;
+		race ();
+		MoPubAds.videoAvailable = false;
+		run ("UIController.btnEvents watchVideo", "UIController.btnEvents watchVideo");
 		Assert.True (shown ("Canvas/NoVideo"));
 	}
 

@@ -19,11 +19,12 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode> (), released = new HashSet<KeyCode> ();
+		// Keys that went down or up since the last frame's Update.
+		internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode> (), released = new HashSet<KeyCode> ();
 
-		public static bool GetKey (KeyCode key)
+		public static bool GetKeyDown (KeyCode key)
 		{
-			return held.Contains (key);
+			return pressed.Contains (key);
 		}
 
 		public static bool GetKeyUp (KeyCode key)

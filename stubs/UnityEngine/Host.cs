@@ -50,7 +50,7 @@ namespace UnityEngine
 			roots.Clear ();
 			timers.Clear ();
 			inside.Clear ();
-			Input.held.Clear ();
+			Input.pressed.Clear ();
 			Input.released.Clear ();
 			log.Clear ();
 			url = pending = null;
@@ -120,6 +120,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in live)
 				if (b.started && b.enabled && b.gameObject.activeInHierarchy)
 					Call (b, "Update");
+			Input.pressed.Clear ();
 			Input.released.Clear ();
 			foreach (Timer t in timers.ToArray ()) {
 				if (t.due > Time.time || !timers.Remove (t))
@@ -141,12 +142,11 @@ namespace UnityEngine
 
 		public static void Press (KeyCode key)
 		{
-			Input.held.Add (key);
+			Input.pressed.Add (key);
 		}
 
 		public static void Release (KeyCode key)
 		{
-			Input.held.Remove (key);
 			Input.released.Add (key);
 		}
 

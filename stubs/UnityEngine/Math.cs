@@ -173,6 +173,16 @@ namespace UnityEngine
 			return value < min ? min : value > max ? max : value;
 		}
 
+		public static int Min (int a, int b)
+		{
+			return a < b ? a : b;
+		}
+
+		public static int Max (int a, int b)
+		{
+			return a > b ? a : b;
+		}
+
 		public static float Lerp (float a, float b, float t)
 		{
 			return a + (b - a) * Clamp (t, 0, 1);
