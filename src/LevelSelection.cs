@@ -20,8 +20,8 @@ public class LevelSelection : MonoBehaviour {
 			MoPubAds.showAd (MoPubAds._interstitialOnStartId);
 			MoPubAds.showBanner ();
 		}
-		soundSetting ();
 		musicSetting ();
+		soundSetting ();
 		activatingPanel (0);
 		levelSettings ();
 		if (PlayerPrefs.GetInt ("currentMode") == 0) {
@@ -122,7 +122,7 @@ public class LevelSelection : MonoBehaviour {
 		}
 	}
 
-	void soundSetting(){
+	void musicSetting(){
 		// Reads the "music" key. 0 unmutes and any other value mutes.
 		if (PlayerPrefs.GetInt ("music") == 0) {
 			music_source.mute = false;
@@ -130,7 +130,7 @@ public class LevelSelection : MonoBehaviour {
 			music_source.mute = true;
 		}
 	}
-	void musicSetting(){
+	void soundSetting(){
 		if (PlayerPrefs.GetInt ("sound") == 0) {
 			sound_source.mute = false;
 		} else {

@@ -38,8 +38,8 @@ public class ModeSelection : MonoBehaviour
 			MoPubAds.showBanner ();
 		}
 		activatingPanels (0);
-		soundSetting ();
 		musicSetting ();
+		soundSetting ();
 	}
 
 	void Update ()
@@ -112,10 +112,7 @@ public class ModeSelection : MonoBehaviour
 		mode_buttons [PlayerPrefs.GetInt ("currentMode")].Select ();
 	}
 
-	/// <summary>
-	/// The names are swapped: this method applies "music" and musicSetting applies "sound".
-	/// </summary>
-	void soundSetting ()
+	void musicSetting ()
 	{
 		if (PlayerPrefs.GetInt ("music") == 0) {
 			music_source.mute = false;
@@ -124,7 +121,7 @@ public class ModeSelection : MonoBehaviour
 		}
 	}
 
-	void musicSetting ()
+	void soundSetting ()
 	{
 		if (PlayerPrefs.GetInt ("sound") == 0) {
 			sound_source.mute = false;

@@ -22,8 +22,8 @@ public class TrackSelection : MonoBehaviour
         }
     	// A saved track index past the end of mode_buttons throws here.
     	mode_buttons[PlayerPrefs.GetInt("selectedTrack")].Select ();
-    	soundSetting ();
     	musicSetting ();
+    	soundSetting ();
     }
 
     public void btnEvents(string name){
@@ -48,7 +48,7 @@ public class TrackSelection : MonoBehaviour
     /// <summary>
     /// Mutes music when the music pref is not 0; 0 means on.
     /// </summary>
-    void soundSetting(){
+    void musicSetting(){
         if (PlayerPrefs.GetInt("music") == 0) {
             music_source.mute = false;
         } else {
@@ -59,7 +59,7 @@ public class TrackSelection : MonoBehaviour
 	/// <summary>
 	/// Mutes sound effects when the sound pref is not 0.
 	/// </summary>
-	void musicSetting(){
+	void soundSetting(){
         if (PlayerPrefs.GetInt("sound") == 0) {
             sound_source.mute = false;
         } else {

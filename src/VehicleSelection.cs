@@ -43,8 +43,8 @@ public class VehicleSelection : MonoBehaviour
     	}
     	vehicleSetting ();
     	cashSetting ();
-    	soundSetting ();
     	musicSetting ();
+    	soundSetting ();
     }
 
     /// <summary>
@@ -186,10 +186,7 @@ public class VehicleSelection : MonoBehaviour
     	}
     }
 
-    /// <summary>
-    /// Reads the music pref even though named soundSetting.
-    /// </summary>
-    void soundSetting(){
+    void musicSetting(){
         if (PlayerPrefs.GetInt("music") == 0) {
             music_source.mute = false;
         } else {
@@ -197,10 +194,7 @@ public class VehicleSelection : MonoBehaviour
         }
     }
 
-	/// <summary>
-	/// Reads the sound pref even though named musicSetting.
-	/// </summary>
-	void musicSetting(){
+	void soundSetting(){
         if (PlayerPrefs.GetInt("sound") == 0) {
             sound_source.mute = false;
         } else {
