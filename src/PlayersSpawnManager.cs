@@ -71,7 +71,7 @@ public class PlayersSpawnManager : MonoBehaviour {
 			opponents.transform.GetChild (i).gameObject.transform.position = track_manager.spawnpoints [track].transform.GetChild (i).gameObject.transform.position;
 			opponents.transform.GetChild (i).gameObject.transform.rotation = track_manager.spawnpoints [track].transform.GetChild (i).gameObject.transform.rotation;
 			opponents.transform.GetChild (i).gameObject.GetComponent <TriggerDetector> ().total_laps = level_manager.levels [level].laps;
-			musicSetting (i);
+			soundSetting (i);
 		}
 		waypoints = track_manager.waypoints [track];
 		// The spawn group needs one more child than there are opponents; with three opponents the
@@ -82,7 +82,7 @@ public class PlayersSpawnManager : MonoBehaviour {
 		player.GetComponent <DirectionController> ().waypoint_container = waypoints;
 		player.GetComponent <DirectionController> ().wrong_direction = gameObject.GetComponent <UIManager> ().wrong_direction;
 		bike_controller = player.GetComponent <BikeControl> ();
-		playerMusicSetting ();
+		playerSoundSetting ();
 		// The race scripts are enabled only after the bikes exist, because they look them up.
 		gameObject.GetComponent <RaceManager> ().enabled = true;
 		gameObject.GetComponent <UIController> ().enabled = true;
@@ -110,7 +110,7 @@ public class PlayersSpawnManager : MonoBehaviour {
 		}
 	}
 
-	void musicSetting (int index)
+	void soundSetting (int index)
 	{
 		audio_source1 = opponents.transform.GetChild (index).gameObject.GetComponentsInChildren <AudioSource> ();
 		// "sound" 0 unmutes and 1 mutes; any other value leaves the sources as they are.
@@ -125,7 +125,7 @@ public class PlayersSpawnManager : MonoBehaviour {
 		}
 	}
 
-	void playerMusicSetting ()
+	void playerSoundSetting ()
 	{
 		audio_source = player.GetComponentsInChildren <AudioSource> ();
 		if (PlayerPrefs.GetInt ("sound") == 0) {
