@@ -23,7 +23,7 @@ public class LapManager : MonoBehaviour {
 
 	public GameObject position_manager;
 	public AudioSource music_source;
-	AudioSource[] audio_source,audio_source1;
+	AudioSource[] audio_source,enemy_audio_source;
 
 	public AudioClip level_complete_clip;
 	public AudioClip level_fail_clip;
@@ -202,9 +202,9 @@ public class LapManager : MonoBehaviour {
 		}
 
 		for (int j = 0; j < enemy.transform.childCount; j++) {
-			audio_source1= enemy.transform.GetChild (j).gameObject.GetComponentsInChildren<AudioSource> ();
-			for (int t = 0; t < audio_source1.Length; t++) {
-				audio_source1 [t].mute = true;
+			enemy_audio_source= enemy.transform.GetChild (j).gameObject.GetComponentsInChildren<AudioSource> ();
+			for (int t = 0; t < enemy_audio_source.Length; t++) {
+				enemy_audio_source [t].mute = true;
 			}
 		}
 	}
@@ -218,9 +218,9 @@ public class LapManager : MonoBehaviour {
 		}
 
 		for (int j = 0; j < enemy.transform.childCount; j++) {
-			audio_source1= enemy.transform.GetChild (j).gameObject.GetComponentsInChildren<AudioSource> ();
-			for (int t = 0; t < audio_source1.Length; t++) {
-				audio_source1 [t].mute = false;
+			enemy_audio_source= enemy.transform.GetChild (j).gameObject.GetComponentsInChildren<AudioSource> ();
+			for (int t = 0; t < enemy_audio_source.Length; t++) {
+				enemy_audio_source [t].mute = false;
 			}
 		}
 	}

@@ -26,7 +26,7 @@ public class PlayersSpawnManager : MonoBehaviour {
 	private BikeControl bike_controller;
 	LapManager lap_manager;
 	private AudioSource[] audio_source;
-	private AudioSource[] audio_source1;
+	private AudioSource[] opponent_audio_source;
 	public AudioSource[] obstacle_audio_source;
 	int i;
 
@@ -112,15 +112,15 @@ public class PlayersSpawnManager : MonoBehaviour {
 
 	void soundSetting (int index)
 	{
-		audio_source1 = opponents.transform.GetChild (index).gameObject.GetComponentsInChildren <AudioSource> ();
+		opponent_audio_source = opponents.transform.GetChild (index).gameObject.GetComponentsInChildren <AudioSource> ();
 		// "sound" 0 unmutes and 1 mutes; any other value leaves the sources as they are.
 		if (PlayerPrefs.GetInt ("sound") == 0) {
-			for (int j = 0; j < audio_source1.Length; j++) {
-				audio_source1 [j].mute = false;
+			for (int j = 0; j < opponent_audio_source.Length; j++) {
+				opponent_audio_source [j].mute = false;
 			}
 		} else if (PlayerPrefs.GetInt ("sound") == 1) {
-			for (int j = 0; j < audio_source1.Length; j++) {
-				audio_source1 [j].mute = true;
+			for (int j = 0; j < opponent_audio_source.Length; j++) {
+				opponent_audio_source [j].mute = true;
 			}
 		}
 	}
