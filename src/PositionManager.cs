@@ -43,7 +43,7 @@ public class PositionManager : MonoBehaviour
 	IEnumerator setPosition()
 	{
 		// The sort is stable, so bikes with equal counters keep the opponents-then-player order.
-		bike_new_positions = bike_positioning.OrderByDescending (bike_positioning => bike_positioning.GetComponent <CheckPointController> ().getCounter ()).ToArray ();
+		bike_new_positions = bike_positioning.OrderByDescending (bike => bike.GetComponent <CheckPointController> ().getCounter ()).ToArray ();
 		for (int i = 0; i < bike_new_positions.Length; i++) {
 			// Only the player carries a DirectionController, which is how its rank is found.
 			if (bike_new_positions [i].GetComponent <DirectionController> ()) {
