@@ -158,7 +158,7 @@ public class OpponentController : MonoBehaviour
 			targetAngle = -0.2f;
 		// With the default sensitivity of 0.01, a target 45° off steers 0.45; steering is
 		// saturated only at 100°.
-		newSteer = Mathf.Clamp (targetAngle * steerSensitivity, -1, 1) * Mathf.Sign (1);
+		newSteer = Mathf.Clamp (targetAngle * steerSensitivity, -1, 1);
 		// While check_brake is set, no new input is sent and the last throttle and steer stay
 		// applied.
 		if (!check_brake) {

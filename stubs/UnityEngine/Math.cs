@@ -193,11 +193,6 @@ namespace UnityEngine
 			return (float)Math.Atan2 (y, x);
 		}
 
-		public static float Sign (float f)
-		{
-			return f >= 0 ? 1 : -1;
-		}
-
 		// Smooth value noise between 0 and 1 on a grid of hashed corners.
 		public static float PerlinNoise (float x, float y)
 		{
