@@ -10,7 +10,9 @@ public class SpawningGizmos : MonoBehaviour
     void Start()
     {
 
-    }    void OnDrawGizmos(){
+    }
+
+    void OnDrawGizmos(){
            Gizmos.color = Color.red;
            Gizmos.DrawSphere (transform.position, size);
     }
