@@ -107,8 +107,7 @@ public class LapManager : MonoBehaviour {
 		bike_position.current_position = player_position;
 
 		// Rows are in place order, so place n is child n-1.
-		changing_sprite = (ui_manager.complete_positions.transform.GetChild (bike_position.current_position - 1)
-			).gameObject; 
+		changing_sprite = ui_manager.complete_positions.transform.GetChild (bike_position.current_position - 1).gameObject;
 		changing_sprite.transform.GetChild (0).gameObject.GetComponent<Image> ().sprite = green_image;
 		changing_sprite.transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text="You";
 
@@ -181,7 +180,7 @@ public class LapManager : MonoBehaviour {
 			ui_manager.LevelFail.SetActive (true);
 		}else {
 			ui_manager.LevelFail.SetActive (true);
-			changing_sprite = (ui_manager.fail_positions.transform.GetChild (bike_position.current_position - 1)).gameObject; 
+			changing_sprite = ui_manager.fail_positions.transform.GetChild (bike_position.current_position - 1).gameObject;
 			changing_sprite.transform.GetChild (0).gameObject.GetComponent<Image> ().sprite = red_image;
 			changing_sprite.transform.GetChild (0).gameObject.transform.GetChild (0).gameObject.GetComponent<Text> ().text="You";
 		}
