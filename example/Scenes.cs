@@ -147,7 +147,7 @@ public static class Scenes
 		sources (t.gameObject, out t.music_source, out t.sound_source, out t.button);
 	}
 
-	const int checkpoints = 6, spawns = 5;
+	public const int checkpoints = 6, spawns = 5;
 
 	static void gamePlay ()
 	{

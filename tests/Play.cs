@@ -71,7 +71,7 @@ public abstract class Play
 	{
 		run ("wait 25");
 		for (int lap = 0; lap < laps; lap++) {
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < Scenes.checkpoints; i++)
 				run ("enter Player Track0/Waypoints/" + i);
 			run ("enter Player Track0/Finish", "wait 1");
 		}

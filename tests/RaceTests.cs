@@ -42,7 +42,7 @@ public class RaceTests : Play
 	{
 		race ();
 		run ("wait 25");
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < Scenes.checkpoints; i++)
 			run ("enter Player Track0/Waypoints/" + i);
 		run ("enter Player Track0/Finish", "wait 1");
 		Assert.Equal ("2/2", text ("Canvas/RaceHud/Lap"));
@@ -138,7 +138,7 @@ public class RaceTests : Play
 		Assert.Equal (find ("Track0/Waypoints/3").transform.position, rival.transform.position);
 		Assert.Equal (3, rival.GetComponent<TriggerDetector> ().position_counter);
 
-		for (int i = 4; i < 6; i++)
+		for (int i = 4; i < Scenes.checkpoints; i++)
 			run ("enter Enemy/1 Track0/Waypoints/" + i, "wait 3.5", "exit Enemy/1 Track0/Waypoints/" + i);
 		Assert.Equal (find ("Track0/Waypoints/3").transform.position, rival.transform.position);
 
