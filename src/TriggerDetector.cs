@@ -119,7 +119,7 @@ public class TriggerDetector : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Not called here; it may be started by name elsewhere.
+	/// Invoked by name from BikeAnimation.destroyEnemyBike, 3 seconds after a stick hit.
 	/// </summary>
 	void resetBike(){
 		bike_animation.resetEnemyBike ();
